@@ -104,7 +104,7 @@ namespace UNotepad
         {
             // The link opens through the shell's default handler for the URI rather than
             // navigating inside this window.
-            Process.Start(e.Uri.AbsoluteUri);
+            Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri) { UseShellExecute = true });
         }
 
         private void ButtonClose_Click(object sender, RoutedEventArgs e)
