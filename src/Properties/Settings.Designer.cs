@@ -1,20 +1,19 @@
 namespace UNotepad.Properties {
-    
-    
+
     /// <summary>
     /// User-scoped settings kept between runs in the user's user.config; Save() writes them and
     /// Reset() restores the defaults below.
     /// </summary>
     internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
-        
+
         private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
-        
+
         public static Settings Default {
             get {
                 return defaultInstance;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("450")]
         public double WindowHeight {
@@ -25,7 +24,7 @@ namespace UNotepad.Properties {
                 this["WindowHeight"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("700")]
         public double WindowWidth {
@@ -36,7 +35,7 @@ namespace UNotepad.Properties {
                 this["WindowWidth"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("NaN")]
         public double WindowTop {
@@ -47,7 +46,7 @@ namespace UNotepad.Properties {
                 this["WindowTop"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("NaN")]
         public double WindowLeft {
@@ -58,7 +57,7 @@ namespace UNotepad.Properties {
                 this["WindowLeft"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool WindowIsMaximized {
@@ -69,7 +68,7 @@ namespace UNotepad.Properties {
                 this["WindowIsMaximized"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("Segoe UI")]
         public string FontFamily {
@@ -80,7 +79,7 @@ namespace UNotepad.Properties {
                 this["FontFamily"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("12")]
         public double FontSize {
@@ -91,7 +90,7 @@ namespace UNotepad.Properties {
                 this["FontSize"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("4")]
         public int FontWeight {
@@ -102,7 +101,7 @@ namespace UNotepad.Properties {
                 this["FontWeight"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("1")]
         public int FontStyle {
@@ -113,7 +112,7 @@ namespace UNotepad.Properties {
                 this["FontStyle"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool AutoWordSelection {
@@ -124,7 +123,7 @@ namespace UNotepad.Properties {
                 this["AutoWordSelection"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool IsTextWrappingEnable {
@@ -135,7 +134,7 @@ namespace UNotepad.Properties {
                 this["IsTextWrappingEnable"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool IsStatusBarEnabled {
@@ -146,7 +145,7 @@ namespace UNotepad.Properties {
                 this["IsStatusBarEnabled"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool SaveCryptographerPassword {
@@ -157,7 +156,7 @@ namespace UNotepad.Properties {
                 this["SaveCryptographerPassword"] = value;
             }
         }
-        
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string CryptographerPassword {
