@@ -11,7 +11,7 @@ namespace UNotepad.Tests
         private const string Text = "Secret notes: пароль 123\r\nSecond line";
 
         [Fact]
-        public void DecryptGivesTheTextBackAlsoWithTheWindowsLineBreaks()
+        public void DecryptGivesTheTextBackAlsoWithTheDialogsLineBreaks()
         {
             string encrypted = Cryptographer.Encrypt(Text, "password");
 
