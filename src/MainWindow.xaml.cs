@@ -1059,9 +1059,21 @@ namespace UNotepad
         #region Encoding specific events
 
         /// <summary>
+        /// Checked bubbles up from the encoding items, so checking one unchecks the others and
+        /// exactly one stays checked. It also runs while InitializeComponent checks Default, before
+        /// the later items exist, so only the items already in the menu are touched.
+        /// </summary>
+        private void MenuItemFormat_Encoding_Checked(object sender, RoutedEventArgs e)
+        {
+            foreach (MenuItem item in MenuItemFormat_Encoding.Items)
+            {
+                if (item != e.OriginalSource) item.IsChecked = false;
+            }
+        }
+
+        /// <summary>
         /// This stops the last checked encoding item from being unchecked, by re-checking whichever
-        /// item raised the event. Checking one item does not uncheck the others here, so several
-        /// can be on at once and GetEncoding takes the first.
+        /// item raised the event.
         /// </summary>
         private void MenuItemFormat_Encoding_Unchecked(object sender, RoutedEventArgs e)
         {
