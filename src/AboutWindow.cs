@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Navigation;
 using System.Net;
+using System.Threading.Tasks;
 using System.Windows.Threading;
 
 namespace UNotepad
@@ -26,25 +27,33 @@ namespace UNotepad
             InitializeComponent();
         }
 
-        private void CheckForUpdates()
+        private async Task CheckForUpdates()
         {
             HideUpdateMessage();
 
-            WebClient getVersionFromWeb = new WebClient();
-            string webVersion = getVersionFromWeb.DownloadString("https://updates.example/latest/Info.txt");
-
-            getVersionFromWeb.Dispose();
-            
-            // Version requires two to four numeric parts, so any other response text makes this
-            // constructor throw.
-            Version newestWebVersion = new Version(webVersion.Replace("Version: ", ""));
-            Version thisVersion = new Version(Run_VersionValue.Text);
-
-            // Only the up-to-date case shows a message; when the web version is newer, the label
-            // stays hidden.
-            if (thisVersion >= newestWebVersion)
+            // A network error, or a response that is not a version, is shown in red.
+            try
             {
-                ShowUpdateMessage(Localization.Messages.Update_NoUpdatesAvailable);
+                using WebClient getVersionFromWeb = new WebClient();
+                string webVersion = await getVersionFromWeb.DownloadStringTaskAsync("https://updates.example/latest/Info.txt");
+
+                // Version requires two to four numeric parts, so any other response text makes
+                // this constructor throw, and the catch below shows why.
+                Version newestWebVersion = new Version(webVersion.Replace("Version: ", ""));
+                Version thisVersion = new Version(Run_VersionValue.Text);
+
+                if (thisVersion >= newestWebVersion)
+                {
+                    ShowUpdateMessage(Localization.Messages.Update_NoUpdatesAvailable);
+                }
+                else
+                {
+                    ShowUpdateMessage(Localization.Messages.Update_UpdateAvailable + " " + newestWebVersion);
+                }
+            }
+            catch (Exception ex)
+            {
+                ShowUpdateMessage(ex.Message, Brushes.Red);
             }
         }
 
@@ -58,13 +67,13 @@ namespace UNotepad
 
             ProgressBar_UpdateProgress.Visibility = Visibility.Visible;
 
-#pragma warning disable CS1998
+            await CheckForUpdates();
+
             IsExitEnabled = true;
             ButtonUpdate.IsEnabled = true;
             ButtonClose.IsEnabled = true;
 
             ProgressBar_UpdateProgress.Visibility = Visibility.Hidden;
-#pragma warning restore CS1998 
         }
 
         private void ShowUpdateMessage(string message)
@@ -114,7 +123,7 @@ namespace UNotepad
 
         private void ButtonUpdate_Click(object sender, RoutedEventArgs e)
         {
-            CheckForUpdates();
+            Update();
         }
     }
 }

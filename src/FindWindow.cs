@@ -256,8 +256,7 @@ namespace UNotepad
 
         protected override void OnSourceInitialized(EventArgs e)
         {
-            // The handler is attached to the owner's text box here and is never detached in this
-            // window.
+            // The handler is attached to the owner's text box here and detached in OnClosed.
             TextBoxMain.TextChanged += TextBoxMain_TextChanged;
 
             if (!string.IsNullOrEmpty(TextBoxMain.SelectedText))
@@ -269,6 +268,13 @@ namespace UNotepad
             TextBox_Text.Focus();
 
             base.OnSourceInitialized(e);
+        }
+
+        protected override void OnClosed(EventArgs e)
+        {
+            TextBoxMain.TextChanged -= TextBoxMain_TextChanged;
+
+            base.OnClosed(e);
         }
 
         private void ButtonClose_Click(object sender, RoutedEventArgs e)

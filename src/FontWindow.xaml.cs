@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
@@ -277,12 +278,12 @@ namespace UNotepad
         }
 
         /// <summary>
-        /// Rejects any character other than digits, comma and minus. For example "12,5" passes,
-        /// while "12.5" or "12pt" is reverted to the current size.
+        /// Rejects any character other than digits, dot, comma and minus. For example "12,5" and
+        /// "12.5" pass, while "12pt" is reverted to the current size.
         /// </summary>
         private static bool IsTextAllowed(string text)
         {
-            Regex regex = new Regex("[^0-9,-]+");
+            Regex regex = new Regex("[^0-9.,-]+");
             return !regex.IsMatch(text);
         }
 
@@ -316,7 +317,9 @@ namespace UNotepad
 
         /// <summary>
         /// Any rejected entry (empty, bad characters, unparsable, or out of range) is replaced by
-        /// the text box's current size, not by the last valid entry.
+        /// the text box's current size, not by the last valid entry. The number is read with the
+        /// current culture's decimal separator and no group separators, so "12,5" is never read as
+        /// 125.
         /// </summary>
         private void ComboBox_FontSize_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -327,7 +330,7 @@ namespace UNotepad
             else
             {
                 double size;
-                if(!double.TryParse(this.ComboBox_FontSize.Text, out size) || !IsSizeAllowed(size))
+                if(!double.TryParse(this.ComboBox_FontSize.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out size) || !IsSizeAllowed(size))
                 {
                     this.ComboBox_FontSize.Text = this.TextBoxMain.FontSize.ToString();
                 }

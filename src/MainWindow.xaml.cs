@@ -137,14 +137,23 @@ namespace UNotepad
         private void CheckCommandLineArgs()
         {
             // Only the first argument after the executable is read. A path that does not exist
-            // starts an empty new file and raises no error.
+            // starts an empty new file and raises no error; a file that cannot be read shows the
+            // error and starts an empty new file.
             if (Environment.GetCommandLineArgs().Length > 1)
             {
                 string path = Environment.GetCommandLineArgs()[1];
 
                 if (File.Exists(path))
                 {
-                    OpenFile(path);
+                    try
+                    {
+                        OpenFile(path);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, "UNotepad", MessageBoxButton.OK, MessageBoxImage.Error);
+                        NewFile();
+                    }
                 }
                 else
                 {
@@ -596,7 +605,17 @@ namespace UNotepad
                 // user picks a location.
                 if (File.Exists(CurrentFile.Path))
                 {
-                    UFile.Save(CurrentFile.Path, CurrentFile, GetEncoding());
+                    // A failed write shows the error and returns false, so a pending close, new or
+                    // open is stopped and the text stays in the editor.
+                    try
+                    {
+                        UFile.Save(CurrentFile.Path, CurrentFile, GetEncoding());
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, "UNotepad", MessageBoxButton.OK, MessageBoxImage.Error);
+                        return false;
+                    }
 
                     // The file is reopened after saving so CurrentFile goes back through
                     // SetCurrentFile. That reloads the written text, resets IsUpdated through a
@@ -634,9 +653,19 @@ namespace UNotepad
                 {
                     Mouse.OverrideCursor = Cursors.Wait;
 
-                    UFile.Save(saveFileDialog.FileName, CurrentFile, GetEncoding());
-
-                    Mouse.OverrideCursor = null;
+                    try
+                    {
+                        UFile.Save(saveFileDialog.FileName, CurrentFile, GetEncoding());
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, "UNotepad", MessageBoxButton.OK, MessageBoxImage.Error);
+                        return false;
+                    }
+                    finally
+                    {
+                        Mouse.OverrideCursor = null;
+                    }
 
                     // Reopening with the same encoding as the save makes the editor show the file
                     // as it was written to disk.
@@ -1099,13 +1128,20 @@ namespace UNotepad
             {
                 string[] paths = (string[])e.Data.GetData(DataFormats.FileDrop);
 
-                // Only the first dropped file is opened, after the unsaved-changes prompt. Unlike
-                // the Open dialog, errors here are not caught.
+                // Only the first dropped file is opened, after the unsaved-changes prompt. As with
+                // the Open dialog, an error is shown and the current file stays.
                 if (paths.Length > 0)
                 {
                     if (CheckIsFileSaved() == false) return;
 
-                    OpenFile(paths[0]);
+                    try
+                    {
+                        OpenFile(paths[0]);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, "UNotepad", MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
                 }
             }
         }

@@ -78,11 +78,12 @@ namespace UNotepad
         /// <summary>
         /// The count is taken before replacing because the Text assignment discards the original.
         /// The replacement goes through Regex.Replace, so tokens such as "$1" or "$$" in it are
-        /// substitutions.
+        /// substitutions. An empty Find box finds nothing, since its pattern would match between
+        /// every two characters.
         /// </summary>
         private void Replace()
         {
-            if(Regex.IsMatch(this.TextBoxMain.Text, GetPattern(), GetRegexOptions()))
+            if(!String.IsNullOrEmpty(this.TextBox_Original.Text) && Regex.IsMatch(this.TextBoxMain.Text, GetPattern(), GetRegexOptions()))
             {
                 HideInformation();
 

@@ -108,5 +108,27 @@ namespace UNotepad.Localization
 
             return stringBuilder.ToString();
         }
+
+        /// <summary>
+        /// Like Search_Count, this ends with a colon and no trailing space; callers add the new
+        /// version after a space.
+        /// </summary>
+        internal static string Update_UpdateAvailable => Get_Update_UpdateAvailable();
+        private static string Get_Update_UpdateAvailable()
+        {
+            StringBuilder stringBuilder = new StringBuilder();
+            switch (CurrentLanguage)
+            {
+                case "ru-RU":
+                    stringBuilder.Append("Доступна новая версия:");
+                    break;
+
+                default:
+                    stringBuilder.Append("A new version is available:");
+                    break;
+            }
+
+            return stringBuilder.ToString();
+        }
     }
 }
