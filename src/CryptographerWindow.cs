@@ -69,7 +69,7 @@ namespace UNotepad
             TextBoxMain.Text = FormatEncryptedText(ToolKit.Cryptographer.Encrypt(TextBoxMain.Text, PasswordBox_Password.Password));
         }
 
-        private void Decrpyt()
+        private void Decrypt()
         {
             // Unlike Encrypt, the text is passed as it stands, line breaks included, so Decrypt
             // must tolerate the breaks added by FormatEncryptedText.
@@ -137,7 +137,7 @@ namespace UNotepad
                 }
                 else if (this.CryptographerMode == CryptographerMode.Decryptor)
                 {
-                    Decrpyt();
+                    Decrypt();
                 }
             }
             #pragma warning disable CS0168
@@ -148,7 +148,7 @@ namespace UNotepad
                 // is about to close. Any exception, from either mode, shows this same message.
                 this.Hide();
 
-                MessageBox.Show(Localization.Messages.CryptographerDercyptErrorMessage, this.Title, MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(Localization.Messages.CryptographerDecryptErrorMessage, this.Title, MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
             Mouse.OverrideCursor = null;

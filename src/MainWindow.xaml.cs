@@ -114,21 +114,21 @@ namespace UNotepad
         /// </summary>
         private void SetLanguage()
         {
-            bool b = false;
+            bool isLanguageFound = false;
 
             foreach (CultureInfo lang in App.Languages)
             {
-                b = false;
+                isLanguageFound = false;
 
                 if (lang.Name == CultureInfo.InstalledUICulture.Name)
                 {
                     App.Language = new CultureInfo(CultureInfo.InstalledUICulture.Name);
-                    b = true;
+                    isLanguageFound = true;
                     break;
                 }
             }
 
-            if (!b)
+            if (!isLanguageFound)
             {
                 App.Language = new CultureInfo("en-US");
             }
@@ -1078,7 +1078,7 @@ namespace UNotepad
             ReplaceWindowMain = null;
         }
 
-        private void HelpWindowMain_Closed(object ender, EventArgs e)
+        private void HelpWindowMain_Closed(object sender, EventArgs e)
         {
             HelpWindowMain = null;
         }

@@ -33,8 +33,8 @@ namespace UNotepad.Localization
         /// One message covers both a wrong password and any other decryption failure, since the
         /// caller cannot tell them apart.
         /// </summary>
-        internal static string CryptographerDercyptErrorMessage => Get_CryptographerDercyptErrorMessage();
-        private static string Get_CryptographerDercyptErrorMessage()
+        internal static string CryptographerDecryptErrorMessage => Get_CryptographerDecryptErrorMessage();
+        private static string Get_CryptographerDecryptErrorMessage()
         {
             StringBuilder stringBuilder = new StringBuilder();
             switch (CurrentLanguage)
