@@ -101,7 +101,7 @@ namespace UNotepad
 			{
 				// Reloading only when the theme really differs avoids swapping dictionaries on
 				// every visual-style notification.
-				if (!(ThemeInfo.GetCurrentTheme() == App.CurrentTheme))
+				if (ThemeInfo.GetCurrentTheme() != App.CurrentTheme)
 				{
 					SetOSTheme();
 				}

@@ -57,7 +57,7 @@ namespace UNotepad
                     counter = 0;
                 }
 
-                stringBuilder.Append(text[i].ToString());
+                stringBuilder.Append(text[i]);
                 counter++;
             }
 
@@ -140,9 +140,7 @@ namespace UNotepad
                     Decrypt();
                 }
             }
-            #pragma warning disable CS0168
-            catch (Exception ex)
-            #pragma warning restore CS0168
+            catch (Exception)
             {
                 // The dialog is hidden first so the error box does not appear over a dialog that
                 // is about to close. Any exception, from either mode, shows this same message.

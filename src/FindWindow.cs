@@ -48,7 +48,7 @@ namespace UNotepad
                     break;
                 }
 
-                stringBuilder.Append(text[i].ToString());
+                stringBuilder.Append(text[i]);
             }
 
             return stringBuilder.ToString();

@@ -234,9 +234,9 @@ namespace UNotepad
         private void SetFont()
         {
             string font = Properties.Settings.Default.FontFamily;
-            double? size = new double?(Properties.Settings.Default.FontSize);
-            int? weight = new int?(Properties.Settings.Default.FontWeight);
-            int? style = new int?(Properties.Settings.Default.FontStyle);
+            double? size = Properties.Settings.Default.FontSize;
+            int? weight = Properties.Settings.Default.FontWeight;
+            int? style = Properties.Settings.Default.FontStyle;
 
             // Only installed families whose Source matches the saved name exactly are used; any
             // other name falls back to Segoe UI.
@@ -454,9 +454,7 @@ namespace UNotepad
 
         private void SetTextWrapping()
         {
-            bool isTextWrappingEnable = Properties.Settings.Default.IsTextWrappingEnable;
-
-            MenuItemFormat_TextWrapping.IsChecked = isTextWrappingEnable;
+            MenuItemFormat_TextWrapping.IsChecked = Properties.Settings.Default.IsTextWrappingEnable;
         }
 
         private void GetStatusBar()
@@ -466,9 +464,7 @@ namespace UNotepad
 
         private void SetStatusBar()
         {
-            bool isStatusBarEnabled = Properties.Settings.Default.IsStatusBarEnabled;
-
-            MenuItemView_StatusBar.IsChecked = isStatusBarEnabled;
+            MenuItemView_StatusBar.IsChecked = Properties.Settings.Default.IsStatusBarEnabled;
         }
 
         private void SetTitle()

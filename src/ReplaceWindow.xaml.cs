@@ -37,7 +37,7 @@ namespace UNotepad
                     break;
                 }
 
-                stringBuilder.Append(text[i].ToString());
+                stringBuilder.Append(text[i]);
             }
 
             return stringBuilder.ToString();
