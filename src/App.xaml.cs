@@ -125,7 +125,7 @@ namespace UNotepad
 				// and LanguageChanged does not fire.
 				if (value == System.Threading.Thread.CurrentThread.CurrentUICulture) return;
 
-				// 1. Set the language.
+				// Set the language.
 				System.Threading.Thread.CurrentThread.CurrentUICulture = value;
 				List<ResourceDictionary> dictionaryList = new();
 				// Only "ru-RU" selects the suffixed files; any other culture, including en-US,
@@ -191,7 +191,7 @@ namespace UNotepad
 					}
 				}
 
-				// 3. Call an event so that other parts such as our main window. (which contains XAML that can't update on its own at runtime) can update.
+				// Call an event so that other parts such as our main window. (which contains XAML that can't update on its own at runtime) can update.
 				LanguageChanged.Invoke(Current, new EventArgs());
 			}
 		}
